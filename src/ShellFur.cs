@@ -34,7 +34,7 @@ public class ShellFur : MonoBehaviour
 	{
 		// Skipped until Settings.Awake has run; that Awake then builds every ShellFur itself.
 		if (Settings.instance) 
-			buildShells ();
+			refreshShells ();
 	}
 
 	public void refreshShells ()
@@ -51,8 +51,10 @@ public class ShellFur : MonoBehaviour
 		{
 			for (int i = 0; i < shells.Length; i++) 
 			{
+				Destroy (shells [i].GetComponent<MeshRenderer> ().material);
 				Destroy (shells [i]);
 			}
+			Destroy (shellMat);
 			shells = null;
 		}
 	}

@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		public static implicit operator bool(Object obj) => obj != null;
 
-		public static void Destroy(Object obj) => GameObject.all.Remove((GameObject)obj);
+		public static void Destroy(Object obj) => GameObject.all.Remove(obj as GameObject);
 
 		public static T[] FindObjectsOfType<T>() where T : Object =>
 			GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
@@ -128,7 +128,6 @@ namespace UnityEngine
 
 	public record struct Color(float r, float g, float b, float a);
 
-	// Blank placeholders for the scene's assets.
 	public class Mesh : Object
 	{
 	}
